@@ -1,0 +1,9 @@
+using System.Reflection;
+
+internal class ExecutingAssemblySource : AssemblySource
+{
+    public ExecutingAssemblySource()
+        : base(typeof(ExecutingAssemblySource).Assembly)
+    {
+    }
+}

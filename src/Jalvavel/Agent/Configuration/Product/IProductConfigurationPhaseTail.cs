@@ -1,0 +1,12 @@
+namespace Jalvavel.Agent.Configuration.Product
+{
+    using Jalvavel.Agent.Internal;
+
+    /// <summary>
+    /// Completes product configuration, keeping defaults for anything not customized.
+    /// </summary>
+    public interface IProductConfigurationPhaseTail : IHideObjectMembers
+    {
+        IProductCompletedConfigurationPhase CompleteWithDefaults();
+    }
+}

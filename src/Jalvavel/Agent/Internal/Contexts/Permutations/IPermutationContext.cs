@@ -1,0 +1,7 @@
+namespace Jalvavel.Agent.Internal.Contexts.Permutations
+{
+    public interface IPermutationContext
+    {
+        string FetchVendorName();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Jalvavel.Agent.Internal.CoreServices
+{
+    public interface ICorePermutationServices
+    {
+        string FetchVendorName();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Jalvavel.Agent.Storage
+{
+    using Jalvavel.Agent.Internal;
+
+
+    public interface IStoreUserTokens : IHideObjectMembers
+    {
+        void Delete(string username);
+    }
+}
