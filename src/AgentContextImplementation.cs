@@ -47,14 +47,14 @@ internal sealed class AgentContextImplementation : IAgentContext, IHideObjectMem
     {
         // Lazy ensures the core services for this permutation and assembly are looked up only once
         // and shared by every delegate below.
-        var coreServices = new Lazy<IProductContextInternal>(() => agentContexts.qqc(permutationId, associatedAssembly));
+        var coreServices = new Lazy<IProductContextInternal>(() => agentContexts.GetOrCreate(permutationId, associatedAssembly));
         // Resolver and product contexts share the same core services instance, so the cast relies
         // on it also implementing IExtensionServiceResolver.
         Func<IExtensionServiceResolver> serviceResolverFactory = () => (IExtensionServiceResolver)coreServices.Value;
 
         return new AgentContextImplementation(
             permutationId,
-            () => agentContexts.qqb(permutationId),
+            () => agentContexts.Contains(permutationId),
             (productDetails, agentContext) => 
                 new ProductContext2
                 (
@@ -69,7 +69,7 @@ internal sealed class AgentContextImplementation : IAgentContext, IHideObjectMem
                 ),
             () => coreServices.Value.GetAnchors(),
             () => coreServices.Value.GetPermutationContext(permutationId).FetchVendorName(),
-            configuration => agentContexts.qqe(permutationId, configuration, associatedAssembly),
+            configuration => agentContexts.Customize(permutationId, configuration, associatedAssembly),
             serviceResolverFactory
         );
     }

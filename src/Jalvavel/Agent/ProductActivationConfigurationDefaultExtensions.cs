@@ -28,7 +28,7 @@ namespace Jalvavel.Agent
 				if (t.State != null)
 				{
 					if (deviceTags == null)
-						throw ProductActivationConfigurationException.InvalidAgentTagging();
+						throw ProductActivationConfigurationException.CreateInvalidStateException();
 
 					foreach (var deviceTag in deviceTags)
 					{

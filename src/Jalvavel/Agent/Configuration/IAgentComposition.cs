@@ -57,6 +57,13 @@ namespace Jalvavel.Agent.Configuration
         }
 
     /// <summary>
+    /// End marker of the agent configuration chain; it carries no members.
+    /// </summary>
+    public interface IAgentCompletedConfigurationPhase : IHideObjectMembers
+        {
+        }
+
+    /// <summary>
     /// Provides a way to configure the top-level Agent Context.
     /// </summary>
     public interface IAgentExternalStorageConfigurationPhase : IHideObjectMembers

@@ -69,4 +69,41 @@ namespace Jalvavel.Agent.Internal
 
 		protected CoreServicesNotFoundException(SerializationInfo info, StreamingContext context) : base(info, context) { }
 	}
+
+	/// <summary>
+	/// Reports an extension service whose core assembly was found but could not be loaded.
+	/// </summary>
+	[Serializable]
+	public class ExtensionServiceBlockedException : Exception
+	{
+		public ExtensionServiceBlockedException(string extensionName, string permutationStamp, Exception innerException)
+			: base(GetMessage(extensionName, permutationStamp), innerException)
+		{ }
+
+		private static string GetMessage(string extensionName, string permutationStamp)
+		{
+			return "Unable to load the extension service '" + extensionName + "' from a Permuted Jalvavel.Agent Core assembly with id: " + permutationStamp + ". Please ensure all Jalvavel.Agent Core assemblies are not blocked.";
+		}
+
+		protected ExtensionServiceBlockedException(SerializationInfo info, StreamingContext context) : base(info, context) { }
+	}
+
+	/// <summary>
+	/// Reports an extension service that no Permuted Jalvavel.Agent Core assembly of this id
+	/// exports. shortCode forms the expected file name, as in CoreServicesNotFoundException.
+	/// </summary>
+	[Serializable]
+	public class ExtensionServiceNotFoundException : Exception
+	{
+		public ExtensionServiceNotFoundException(string extensionName, string permutationStamp, string shortCode, Exception innerException)
+			: base(GetMessage(extensionName, permutationStamp, shortCode), innerException)
+		{ }
+
+		private static string GetMessage(string extensionName, string permutationStamp, string shortCode)
+		{
+			return "Unable to locate the extension service '" + extensionName + "' in a Permuted Jalvavel.Agent Core assembly with id: " + permutationStamp + ". Please ensure Jalvavel.Agent." + shortCode + ".dll, which provides it, is beside Jalvavel.Agent.dll.";
+		}
+
+		protected ExtensionServiceNotFoundException(SerializationInfo info, StreamingContext context) : base(info, context) { }
+	}
 }

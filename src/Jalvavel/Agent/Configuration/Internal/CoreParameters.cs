@@ -42,6 +42,8 @@ namespace Jalvavel.Agent.Configuration.Internal
         private object _nu;
         private object _dc;
         private object _gu;
+        private object _dd;
+        private object _ch;
         public static IEnumerable<Tuple<string, object>> PopulatedCoreParameters
         {
             get
@@ -343,6 +345,30 @@ namespace Jalvavel.Agent.Configuration.Internal
             set
             {
                 _gu = value;
+            }
+        }
+        [Export("dd", typeof(object))]
+        public object dd
+        {
+            get
+            {
+                return _dd;
+            }
+            set
+            {
+                _dd = value;
+            }
+        }
+        [Export("ch", typeof(object))]
+        public object ch
+        {
+            get
+            {
+                return _ch;
+            }
+            set
+            {
+                _ch = value;
             }
         }
         public CoreParameters()

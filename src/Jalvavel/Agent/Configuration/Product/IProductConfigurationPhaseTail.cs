@@ -9,4 +9,11 @@ namespace Jalvavel.Agent.Configuration.Product
     {
         IProductCompletedConfigurationPhase CompleteWithDefaults();
     }
+
+    /// <summary>
+    /// End marker of product configuration; it carries no members.
+    /// </summary>
+    public interface IProductCompletedConfigurationPhase : IHideObjectMembers
+    {
+    }
 }

@@ -36,7 +36,7 @@ namespace Norrovo.Engine.Execution.Internal
             AgentHeader packer = ObtainPackerCacheItem(assemblyId, protectedAssembly);
             // The product context is chosen by the header title together with the protected
             // assembly.
-            ProductContext appDomainInfo = (ProductContext)AgentContextsInternal.Instance.GetAppDomainInfo(packer.Title, protectedAssembly);
+            ProductContext appDomainInfo = (ProductContext)AgentContextsInternal.Instance.GetOrCreate(packer.Title, protectedAssembly);
 	        IExecutionInvoker executionEngine = appDomainInfo.Execution;
             // The store key combines header version and checksum, so a changed header maps to a
             // different store entry.

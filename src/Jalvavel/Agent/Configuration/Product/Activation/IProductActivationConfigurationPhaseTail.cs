@@ -10,4 +10,11 @@ namespace Jalvavel.Agent.Configuration.Product.Activation
     {
         IProductActivationCompletedConfigurationPhase CompleteWithDefaults();
     }
+
+    /// <summary>
+    /// End marker of activation configuration; it carries no members.
+    /// </summary>
+    public interface IProductActivationCompletedConfigurationPhase : IHideObjectMembers
+    {
+    }
 }

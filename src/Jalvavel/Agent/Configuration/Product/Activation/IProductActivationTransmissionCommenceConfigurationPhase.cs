@@ -12,4 +12,12 @@ namespace Jalvavel.Agent.Configuration.Product.Activation
     {
         IProductActivationTransmissionEndpointConfigurationPhase WithRetryPolicy(Func<Exception, int, bool> shouldRetryAfterExceptionWithPreviousAttempts);
     }
+
+    /// <summary>
+    /// Endpoint phase; it is left through the WithBaseUriPolicy and WithSchemePolicy extensions,
+    /// or through the default extensions.
+    /// </summary>
+    public interface IProductActivationTransmissionEndpointConfigurationPhase : IHideObjectMembers
+    {
+    }
 }

@@ -23,4 +23,11 @@ namespace Jalvavel.Agent.Configuration.Product.Activation
     {
         IProductActivationTransmissionCompletedConfigurationPhase CompleteWithDefaults();
     }
+
+    /// <summary>
+    /// End marker of transmission configuration; it carries no members.
+    /// </summary>
+    public interface IProductActivationTransmissionCompletedConfigurationPhase : IHideObjectMembers
+    {
+    }
 }

@@ -1,7 +1,6 @@
 /* Implementation File */
 using System;
 using Jalvavel.Agent.Internal;
-using Jalvavel.Agent.Native;
 using Jalvavel.Agent.Configuration.Internal;
 using Jalvavel.Agent.Configuration.Product.Activation.Internal;
 namespace Jalvavel.Agent.Configuration.Product.Activation.Internal

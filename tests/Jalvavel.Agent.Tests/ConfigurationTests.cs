@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using Jalvavel.Agent.Configuration;
+using Jalvavel.Agent.Configuration.Internal;
+using Jalvavel.Agent.Internal;
+using Xunit;
+
+namespace Jalvavel.Agent.Tests
+{
+    public class ConfigurationTests : AgentTest
+    {
+        [Fact]
+        public void PublicChainConfigures()
+        {
+            IAgentContext agent = AgentContext.For("nocore");
+            Assert.False(agent.IsConfigured());
+
+            agent.Configure(q => q.DisableLocalBoundStorage().DisableExternalStorage().WithEmbeddedLicensesAutoDetected());
+
+            Assert.True(agent.IsConfigured());
+            Assert.True(AgentContext.For("NOCORE").IsConfigured());
+        }
+
+        [Fact]
+        public void InternalExtensionsConfigureEveryStoreKind()
+        {
+            IAgentContext agent = AgentContext.For("nocore");
+
+            agent.Configure(q => q
+                .DisableLocalStore().AsInternalHardwareBoundPhase().WithHardwareBoundStorage(Path.GetTempPath(), directory => { }, () => "custom")
+                .AsInternalRemovablePhase().WithDiscovery(() => new[] { Path.GetTempPath() }).WithChallengeHandler((store, challenge) => challenge)
+                .WithCustomId(() => "cloud-id").WithCloudStore()
+                .NextPhase().WithDistributorBaseUri(() => new Uri("http://localhost/")).WithNamedUser(() => "user")
+                .DisableEmbeddedLicenses());
+
+            Assert.True(agent.IsConfigured());
+        }
+
+        [Fact]
+        public void ADuplicateStoreTypeIdInOneConfigurationIsRefused()
+        {
+            var id = Guid.NewGuid();
+
+            Assert.Throws<InvalidOperationException>(() => AgentContext.For("nocore").Configure(q => q
+                .WithStoreTypeId(id).WithStoreTypeId(id).InternalCompleteWithDefaults()));
+            Assert.False(AgentContext.For("nocore").IsConfigured());
+        }
+
+        [Fact]
+        public void APermutationWithNoCoreIsReportedWhenLicensesAreFirstUsed()
+        {
+            IAgentContext agent = AgentContext.For("nocore");
+            agent.Configure(q => q.DisableLocalBoundStorage().DisableExternalStorage().WithEmbeddedLicensesAutoDetected());
+            IProductContext product = agent.ProductContextFor("Product", "1.0");
+
+            var error = Assert.Throws<CoreServicesNotFoundException>(() => product.Licenses.All());
+            Assert.Contains("Jalvavel.Agent.nocore.dll", error.Message);
+        }
+    }
+}
