@@ -10,15 +10,36 @@ namespace Jalvavel.Agent.Tests
     public class ConfigurationTests : AgentTest
     {
         [Fact]
-        public void PublicChainConfigures()
+        public void PublicChainConfiguresOnceAndRefusesASecondConfigure()
         {
-            IAgentContext agent = AgentContext.For("nocore");
+            IAgentContext agent = AgentContext.For("stub");
             Assert.False(agent.IsConfigured());
 
             agent.Configure(q => q.DisableLocalBoundStorage().DisableExternalStorage().WithEmbeddedLicensesAutoDetected());
 
             Assert.True(agent.IsConfigured());
-            Assert.True(AgentContext.For("NOCORE").IsConfigured());
+            Assert.True(AgentContext.For("STUB").IsConfigured());
+            var error = Assert.Throws<InvalidOperationException>(() => agent.Configure(q => q.DisableLocalStore().CompleteWithDefaults()));
+            Assert.Contains("Configure may only be called once", error.Message);
+        }
+
+        [Fact]
+        public void FirstUseWithoutConfigureConfiguresWithDefaults()
+        {
+            IAgentContext agent = AgentContext.For("stub");
+
+            Assert.Equal("Stub Vendor", agent.VendorName);
+            Assert.Equal("stub", agent.PermutationId);
+            Assert.Equal("AgentContext( Vendor='Stub Vendor'; PermutationId='stub')", agent.ToString());
+            Assert.True(agent.IsConfigured());
+            Assert.Throws<InvalidOperationException>(() => agent.Configure(q => q.DisableLocalStore().CompleteWithDefaults()));
+        }
+
+        [Fact]
+        public void ProductContextForIsRefusedBeforeConfigure()
+        {
+            var error = Assert.Throws<InvalidOperationException>(() => AgentContext.For("stub").ProductContextFor("Product", "1.0"));
+            Assert.Contains("has not yet been configured", error.Message);
         }
 
         [Fact]
