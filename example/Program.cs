@@ -7,6 +7,9 @@ using Jalvavel.Agent.Activation;
 using Jalvavel.Agent.Configuration;
 using Jalvavel.Agent.Configuration.Internal;
 using Jalvavel.Agent.Configuration.Product.Activation.Internal;
+using Jalvavel.Agent.Execution;
+using Norrovo.Engine.Execution.Internal;
+using Norrovo.ProtectionAttributes;
 
 // A vendor's application: example <licence server address> [store folder]
 Uri licenseServer = new Uri(args[0]);
@@ -46,4 +49,46 @@ try
 catch (ActivationServerException e)
 {
     Console.WriteLine("Activation refused: " + e.Message);
+}
+
+Console.WriteLine("Protected Add(2, 3): " + Protected.Add(2, 3));
+try
+{
+    Console.WriteLine(Protected.Report());
+}
+catch (NotLicensedException e)
+{
+    Console.WriteLine("Feature refused: " + e.Message);
+}
+
+/// <summary>
+/// Protected methods as the protection tool leaves them: each hands its call to the agent, and its
+/// body stays as "_" and the method id, marked as the method was.
+/// </summary>
+static class Protected
+{
+    // The header resource "_" + AssemblyId (header.bin) names permutation "stub" and the product.
+    const string AssemblyId = "bf8e9bd4ac21475498f90b39d63d5c13";
+
+    public static int Add(int a, int b)
+    {
+        return (int)ExecutionServices.ExecuteMethod(null, "926911ce-8d21-4c23-9482-78dc6abfc16c", AssemblyId, new object[] { a, b }, null, null);
+    }
+
+    [Protect]
+    static int _926911ce8d214c23948278dc6abfc16c(int a, int b)
+    {
+        return a + b;
+    }
+
+    public static string Report()
+    {
+        return (string)ExecutionServices.ExecuteMethod(null, "66f0a315-f627-4dd8-9c0a-44bc17003df5", AssemblyId, new object[0], null, null);
+    }
+
+    [Feature("Reports")]
+    static string _66f0a315f6274dd89c0a44bc17003df5()
+    {
+        return "Monthly report";
+    }
 }
