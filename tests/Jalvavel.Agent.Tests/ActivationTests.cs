@@ -22,9 +22,7 @@ namespace Jalvavel.Agent.Tests
 
         IProductContext Product(Uri server)
         {
-            IAgentContext agent = AgentContext.For("stub");
-            agent.Configure(q => q.DisableLocalBoundStorage().DisableExternalStorage().WithEmbeddedLicensesAutoDetected());
-            IProductContext product = agent.ProductContextFor("Product", "1.0");
+            IProductContext product = ConfiguredProduct();
             product.Configure(c => c.Activation.Customize(a => a
                     .WithTaggingDefault()
                     .WithTransmission(t => t
@@ -38,17 +36,10 @@ namespace Jalvavel.Agent.Tests
             return product;
         }
 
-        static IProductContext DefaultProduct()
-        {
-            IAgentContext agent = AgentContext.For("stub");
-            agent.Configure(q => q.DisableLocalBoundStorage().DisableExternalStorage().WithEmbeddedLicensesAutoDetected());
-            return agent.ProductContextFor("Product", "1.0");
-        }
-
         [Fact]
         public void KeysAreWellFormedAsSixGroupsOfFour()
         {
-            IActivateLicenses activation = DefaultProduct().Activation;
+            IActivateLicenses activation = ConfiguredProduct().Activation;
 
             Assert.True(activation.IsWellFormedKey(Key));
             Assert.False(activation.IsWellFormedKey("ABCD-EFGH-JKLM-NPQR-STUV"));
@@ -71,13 +62,13 @@ namespace Jalvavel.Agent.Tests
         [Fact]
         public void AStateThatIsNotStringPairsIsRefused()
         {
-            Assert.Throws<ProductActivationConfigurationException>(() => DefaultProduct().Activation.Advanced().CreateDeferredRequest(Key, 42));
+            Assert.Throws<ProductActivationConfigurationException>(() => ConfiguredProduct().Activation.Advanced().CreateDeferredRequest(Key, 42));
         }
 
         [Fact]
         public void AMalformedKeyIsRefusedByName()
         {
-            var error = Assert.Throws<ArgumentException>(() => DefaultProduct().Activation.Advanced().CreateDeferredRequest("ABCD", null));
+            var error = Assert.Throws<ArgumentException>(() => ConfiguredProduct().Activation.Advanced().CreateDeferredRequest("ABCD", null));
 
             Assert.Contains("'ABCD'", error.Message);
             Assert.Equal("activationKey", error.ParamName);

@@ -1,4 +1,5 @@
 using System;
+using Jalvavel.Agent.Configuration;
 using Jalvavel.Agent.Internal.Contexts;
 using Xunit;
 
@@ -14,6 +15,16 @@ namespace Jalvavel.Agent.Tests
         protected AgentTest()
         {
             AgentContextsInternal.Instance.Dispose();
+        }
+
+        /// <summary>
+        /// A product context of the core stand-in, configured through the public chain.
+        /// </summary>
+        protected static IProductContext ConfiguredProduct()
+        {
+            IAgentContext agent = AgentContext.For("stub");
+            agent.Configure(q => q.DisableLocalBoundStorage().DisableExternalStorage().WithEmbeddedLicensesAutoDetected());
+            return agent.ProductContextFor("Product", "1.0");
         }
 
         public void Dispose()

@@ -13,17 +13,10 @@ namespace Jalvavel.Agent.Tests
 {
     public class LicensingTests : AgentTest
     {
-        static IProductContext Product()
-        {
-            IAgentContext agent = AgentContext.For("stub");
-            agent.Configure(q => q.DisableLocalBoundStorage().DisableExternalStorage().WithEmbeddedLicensesAutoDetected());
-            return agent.ProductContextFor("Product", "1.0");
-        }
-
         [Fact]
         public void ABlobIsNotInstalledAndNoLicenceOrFeatureIsFound()
         {
-            IProductContext product = Product();
+            IProductContext product = ConfiguredProduct();
 
             Assert.Throws<LicenseTargetEnvironmentMismatchException>(() => product.Stores.Install(new byte[] { 1, 2, 3 }));
 
@@ -42,14 +35,14 @@ namespace Jalvavel.Agent.Tests
         [Fact]
         public void DeleteOfAnUnknownKeyIsRefused()
         {
-            var error = Assert.Throws<LicenseNotFoundException>(() => Product().Stores.Delete("AAAA-BBBB"));
+            var error = Assert.Throws<LicenseNotFoundException>(() => ConfiguredProduct().Stores.Delete("AAAA-BBBB"));
             Assert.Contains("\"Stub Vendor\"/\"Product\"/\"1.0\"", error.Message);
         }
 
         [Fact]
         public void NoUserTokenIsHeldAndDeleteIsRefused()
         {
-            IProductContext product = Product();
+            IProductContext product = ConfiguredProduct();
 
             Assert.Null(product.UserTokens.Fetch());
             Assert.Null(product.UserTokens.Valid());
@@ -65,7 +58,7 @@ namespace Jalvavel.Agent.Tests
         [Fact]
         public void ExtensionServicesResolveFromTheCore()
         {
-            IProductContext product = Product();
+            IProductContext product = ConfiguredProduct();
 
             var permutation = ((IExtensionServiceResolver)product).Resolve<ICorePermutationServices>("permutation");
             Assert.Equal("Stub Vendor", permutation.FetchVendorName());
