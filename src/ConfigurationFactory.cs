@@ -58,7 +58,7 @@ static class ConfigurationFactory
             {
             if (name == null)
                 {
-                throw new ArgumentNullException(nameof(System.String));
+                throw new ArgumentNullException(nameof(name));
                 }
 
             try

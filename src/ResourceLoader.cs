@@ -19,7 +19,7 @@ internal class ResourceLoader
 
     internal byte[] LoadResourceBytes(string name)
     {
-        System.IO.Stream stream = assembly.GetManifestResourceStream(nameTransform.Transform(name));
+        using System.IO.Stream stream = assembly.GetManifestResourceStream(nameTransform.Transform(name));
         if (stream == null)
         {
             // A missing resource surfaces as a bare exception; callers that need context catch it

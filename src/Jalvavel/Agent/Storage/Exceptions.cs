@@ -27,6 +27,7 @@ namespace Jalvavel.Agent.Storage
 		{
 		}
 	}
+	[Serializable]
 	public class UserTokenNotFoundException : Exception
 	{
 		/// <summary>

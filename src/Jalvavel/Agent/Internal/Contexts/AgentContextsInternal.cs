@@ -29,11 +29,17 @@ namespace Jalvavel.Agent.Internal.Contexts
 
         /// <summary>
         /// Creates a default-configured context on first use; under a race the factory may run more
-        /// than once, but only one result is stored.
+        /// than once, but only one result is stored and a losing context is disposed.
         /// </summary>
         internal IProductContextInternal GetOrCreate(string id, Assembly assembly)
         {
-            return contexts.GetOrAdd(id, key => CreateDefaultContext(key, assembly));
+            IProductContextInternal created = null;
+            var context = contexts.GetOrAdd(id, key => created = CreateDefaultContext(key, assembly));
+            if (created != null && created != context)
+            {
+                created.Dispose();
+            }
+            return context;
         }
 
         private static IProductContextInternal CreateDefaultContext(string id, Assembly assembly)
