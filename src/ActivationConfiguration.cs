@@ -1,4 +1,3 @@
-/* Implementation File */
 using System;
 using System.Net;
 using Jalvavel.Agent.Internal;

@@ -1,4 +1,3 @@
-/* Implementation File */
 using Jalvavel.Agent.Internal;
 using System;
 using System.Collections.Generic;

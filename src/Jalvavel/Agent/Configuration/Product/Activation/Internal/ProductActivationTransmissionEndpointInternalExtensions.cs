@@ -1,4 +1,3 @@
-/* Implementation File */
 using System;
 using Jalvavel.Agent.Internal;
 using Jalvavel.Agent.Configuration.Internal;
