@@ -56,7 +56,7 @@ internal sealed class AgentContextImplementation : IAgentContext, IHideObjectMem
             permutationId,
             () => agentContexts.Contains(permutationId),
             (productDetails, agentContext) => 
-                new ProductContext2
+                new ProductContextImplementation
                 (
                     configuration => coreServices.Value.Customize(productDetails, configuration),
                     productDetails,

@@ -9,7 +9,7 @@ using Jalvavel.Agent.Internal.Contexts;
 using Jalvavel.Agent.Licensing;
 using Jalvavel.Agent.Storage;
 
-class ProductContext2 : IProductContext, IHideObjectMembers, IExtensionServiceResolver
+class ProductContextImplementation : IProductContext, IHideObjectMembers, IExtensionServiceResolver
 {
     [SuppressMessage("Microsoft.Security", "CA2116", Justification = "The type returned by Configuration is opaque and 'handleable' without issue")]
 	void IProductContext.Configure(Func<IProductCommenceConfigurationPhase, IProductCompletedConfigurationPhase> compose)
@@ -23,7 +23,7 @@ class ProductContext2 : IProductContext, IHideObjectMembers, IExtensionServiceRe
     /// Item1 of identification is the product name and Item2 the version; identification must not
     /// be null.
     /// </summary>
-    public ProductContext2(Action<Func<IProductCommenceConfigurationPhase, IProductCompletedConfigurationPhase>> configuration
+    public ProductContextImplementation(Action<Func<IProductCommenceConfigurationPhase, IProductCompletedConfigurationPhase>> configuration
        , Tuple<string, string> identification
        , Func<IActivateLicenses> activation
        , Func<LicenseQuery> licensing
@@ -33,7 +33,7 @@ class ProductContext2 : IProductContext, IHideObjectMembers, IExtensionServiceRe
        , Func<IExtensionServiceResolver> extensionsResolver
 	)
     {
-        _configurationResolver = extensionsResolver;
+        _extensionsResolver = extensionsResolver;
 
 	    _configurationSink = configuration;
 
@@ -73,7 +73,7 @@ class ProductContext2 : IProductContext, IHideObjectMembers, IExtensionServiceRe
     T IExtensionServiceResolver.Resolve<T>(string extensionName)
     {
         // The resolver factory is called on every lookup, not cached.
-        return _configurationResolver().Resolve<T>(extensionName);
+        return _extensionsResolver().Resolve<T>(extensionName);
     }
 
     /// <summary>
@@ -84,7 +84,7 @@ class ProductContext2 : IProductContext, IHideObjectMembers, IExtensionServiceRe
         return base.GetType();
     }
 
-    readonly Func<IExtensionServiceResolver> _configurationResolver;
+    readonly Func<IExtensionServiceResolver> _extensionsResolver;
     readonly Lazy<IActivateLicenses> _activation;
     readonly Lazy<LicenseQuery> _licensing;
     readonly Lazy<IStoreLicenses> _store;
