@@ -12,15 +12,15 @@ using Jalvavel.Agent.Internal.CoreServices;
 internal class LicenseActivator : IActivateLicenses, IHideObjectMembers, IActivateLicensesAdvanced
 {
    private readonly ICoreActivationServices activationServices;
-   private readonly ReadOnlyCollection<Guid> permutationIds;
+   private readonly ReadOnlyCollection<Guid> storeTypeIds;
    private readonly Action<byte[]> installLicense;
    private readonly Tuple<string, string, string> productId;
    
-   internal LicenseActivator(Action<byte[]> installLicense, ReadOnlyCollection<Guid> permutationIds, ICoreActivationServices activationServices, Tuple<string, string, string> productId)
+   internal LicenseActivator(Action<byte[]> installLicense, ReadOnlyCollection<Guid> storeTypeIds, ICoreActivationServices activationServices, Tuple<string, string, string> productId)
    {
       this.productId = productId;
       this.installLicense = installLicense;
-      this.permutationIds = permutationIds;
+      this.storeTypeIds = storeTypeIds;
       this.activationServices = activationServices;
    }
    
@@ -127,7 +127,7 @@ internal class LicenseActivator : IActivateLicenses, IHideObjectMembers, IActiva
       {
          // Any ArgumentException from the service is reported as a malformed key, naming the
          // supplied key.
-         return this.activationServices.CreateRequest(activationKey, this.productId, this.permutationIds, state);
+         return this.activationServices.CreateRequest(activationKey, this.productId, this.storeTypeIds, state);
       }
       catch (ArgumentException)
       {
@@ -144,7 +144,7 @@ internal class LicenseActivator : IActivateLicenses, IHideObjectMembers, IActiva
 
       try
       {
-         return this.activationServices.CreateManualActivationRequest(activationKey, this.productId, this.permutationIds, state);
+         return this.activationServices.CreateManualActivationRequest(activationKey, this.productId, this.storeTypeIds, state);
       }
       catch (ArgumentException)
       {

@@ -10,23 +10,23 @@ internal class LicenseQuery : IQueryLicenses, IHideObjectMembers, IQueryLocalFea
 {
    private readonly ICoreLicensingServices licensingServices;
    private readonly Tuple<string, string, string> productId;
-   private readonly ReadOnlyCollection<Guid> permutationIds;
+   private readonly ReadOnlyCollection<Guid> storeTypeIds;
    
-   internal LicenseQuery(ReadOnlyCollection<Guid> permutationIds, ICoreLicensingServices licensingServices, Tuple<string, string, string> productId)
+   internal LicenseQuery(ReadOnlyCollection<Guid> storeTypeIds, ICoreLicensingServices licensingServices, Tuple<string, string, string> productId)
    {
       this.productId = productId;
-      this.permutationIds = permutationIds;
+      this.storeTypeIds = storeTypeIds;
       this.licensingServices = licensingServices;
    }
    
    IEnumerable<ILicense> IQueryLicenses.All()
    {
-      return this.licensingServices.All(this.permutationIds, this.productId);
+      return this.licensingServices.All(this.storeTypeIds, this.productId);
    }
    
    IEnumerable<ILicense> IQueryLicenses.Valid()
    {
-      return this.licensingServices.Valid(this.permutationIds, this.productId);
+      return this.licensingServices.Valid(this.storeTypeIds, this.productId);
    }
    
    IEnumerable<ILicense> IQueryLicenses.DueForRenewalNow()
@@ -37,18 +37,18 @@ internal class LicenseQuery : IQueryLicenses, IHideObjectMembers, IQueryLocalFea
 
       // Only subscriptions already past expiry count; a license expiring exactly now is not yet
       // due. The query is lazy and re-reads All on each enumeration.
-      return this.licensingServices.All(this.permutationIds, this.productId).Where(
+      return this.licensingServices.All(this.storeTypeIds, this.productId).Where(
          license => license.Advanced.IsSubscription && moment > license.Advanced.ExpirationDate);
    }
    
    ISet<string> IQueryFeatures.ValidAvailable()
    {
-      return this.licensingServices.ValidFeatures(this.permutationIds, this.productId);
+      return this.licensingServices.ValidFeatures(this.storeTypeIds, this.productId);
    }
    
    bool IQueryFeatures.ValidAvailableContains(string featureName)
    {
-      return this.licensingServices.ValidFeaturesContains(featureName, this.permutationIds, this.productId);
+      return this.licensingServices.ValidFeaturesContains(featureName, this.storeTypeIds, this.productId);
    }
    
    /// <summary>
@@ -56,11 +56,11 @@ internal class LicenseQuery : IQueryLicenses, IHideObjectMembers, IQueryLocalFea
    /// </summary>
    ISet<string> IQueryLocalFeatures.Valid()
    {
-      return this.licensingServices.ValidFeatures(this.permutationIds, this.productId);
+      return this.licensingServices.ValidFeatures(this.storeTypeIds, this.productId);
    }
    
    bool IQueryLocalFeatures.ValidContains(string featureName)
    {
-      return this.licensingServices.ValidFeaturesContains(featureName, this.permutationIds, this.productId);
+      return this.licensingServices.ValidFeaturesContains(featureName, this.storeTypeIds, this.productId);
    }
 }

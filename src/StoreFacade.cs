@@ -8,30 +8,30 @@ using Jalvavel.Agent.Storage;
 using Jalvavel.Agent.Storage.Internal;
 
 /// <summary>
-/// Binds one product id and permutation set to the core storage services, so each call forwards
+/// Binds one product id and its store type ids to the core storage services, so each call forwards
 /// them without the caller repeating them.
 /// </summary>
 internal class StoreFacade : IStoreLicenses, IHideObjectMembers, IInitializeStores, IInternalConfigurationStores, IStoreUserTokens
 {
    private readonly ICoreStorageServices storageServices;
    private readonly Tuple<string, string, string> productId;
-   private readonly ReadOnlyCollection<Guid> permutationIds;
+   private readonly ReadOnlyCollection<Guid> storeTypeIds;
    
-   internal StoreFacade(ReadOnlyCollection<Guid> permutationIds, ICoreStorageServices storageServices, Tuple<string, string, string> productId)
+   internal StoreFacade(ReadOnlyCollection<Guid> storeTypeIds, ICoreStorageServices storageServices, Tuple<string, string, string> productId)
    {
       this.productId = productId;
-      this.permutationIds = permutationIds;
+      this.storeTypeIds = storeTypeIds;
       this.storageServices = storageServices;
    }
    
    IEnumerable<IStore> IStoreLicenses.All()
    {
-      return this.storageServices.All(this.permutationIds, this.productId);
+      return this.storageServices.All(this.storeTypeIds, this.productId);
    }
    
    IEnumerable<IInternalConfigurationStore> IInternalConfigurationStores.All()
    {
-      return this.storageServices.ConfigurationStores(this.permutationIds, this.productId);
+      return this.storageServices.ConfigurationStores(this.storeTypeIds, this.productId);
    }
    
    void IStoreLicenses.Delete(string activationKey)
@@ -41,7 +41,7 @@ internal class StoreFacade : IStoreLicenses, IHideObjectMembers, IInitializeStor
          throw new ArgumentNullException("activationKey");
       }
 
-      this.storageServices.Delete(activationKey, this.permutationIds, this.productId);
+      this.storageServices.Delete(activationKey, this.storeTypeIds, this.productId);
    }
    
    void IStoreLicenses.Install(byte[] licenseBlob)
@@ -51,7 +51,7 @@ internal class StoreFacade : IStoreLicenses, IHideObjectMembers, IInitializeStor
          throw new ArgumentNullException("licenseBlob");
       }
 
-      this.storageServices.AddLicenseBlob(licenseBlob, this.permutationIds, this.productId);
+      this.storageServices.AddLicenseBlob(licenseBlob, this.storeTypeIds, this.productId);
    }
    
    /// <summary>
@@ -76,17 +76,17 @@ internal class StoreFacade : IStoreLicenses, IHideObjectMembers, IInitializeStor
    /// </summary>
    void IStoreUserTokens.Delete(string username)
    {
-      this.storageServices.DeleteUserTokenBlob(username, this.permutationIds, this.productId);
+      this.storageServices.DeleteUserTokenBlob(username, this.storeTypeIds, this.productId);
    }
    
    void IInitializeStores.Initialize()
    {
-      this.storageServices.Initialize(this.permutationIds, this.productId);
+      this.storageServices.Initialize(this.storeTypeIds, this.productId);
    }
    
    void IInitializeStores.Uninitialize()
    {
-      this.storageServices.Uninitialize(this.permutationIds, this.productId);
+      this.storageServices.Uninitialize(this.storeTypeIds, this.productId);
    }
    
    /// <summary>
@@ -95,6 +95,6 @@ internal class StoreFacade : IStoreLicenses, IHideObjectMembers, IInitializeStor
    /// </summary>
    void IInitializeStores.Verify()
    {
-      this.storageServices.VerifyInitialized(this.permutationIds, this.productId);
+      this.storageServices.VerifyInitialized(this.storeTypeIds, this.productId);
    }
 }

@@ -6,24 +6,24 @@ using Jalvavel.Agent.Internal.CoreServices;
 using Jalvavel.Agent.Licensing;
 
 /// <summary>
-/// Binds a product id and permutation set to the user token service for fetching tokens.
+/// Binds a product id and its store type ids to the user token service for fetching tokens.
 /// </summary>
 internal class UserTokenQuery : IQueryUserTokens, IHideObjectMembers
 {
    private readonly ICoreUserTokenService userTokenService;
    private readonly Tuple<string, string, string> productId;
-   private readonly ReadOnlyCollection<Guid> permutationIds;
+   private readonly ReadOnlyCollection<Guid> storeTypeIds;
    
-   internal UserTokenQuery(ReadOnlyCollection<Guid> permutationIds, ICoreUserTokenService userTokenService, Tuple<string, string, string> productId)
+   internal UserTokenQuery(ReadOnlyCollection<Guid> storeTypeIds, ICoreUserTokenService userTokenService, Tuple<string, string, string> productId)
    {
       this.productId = productId;
-      this.permutationIds = permutationIds;
+      this.storeTypeIds = storeTypeIds;
       this.userTokenService = userTokenService;
    }
    
    IUserToken IQueryUserTokens.Fetch()
    {
-      return this.userTokenService.Fetch(this.permutationIds, this.productId);
+      return this.userTokenService.Fetch(this.storeTypeIds, this.productId);
    }
    
    /// <summary>
@@ -31,6 +31,6 @@ internal class UserTokenQuery : IQueryUserTokens, IHideObjectMembers
    /// </summary>
    IUserToken IQueryUserTokens.Valid()
    {
-      return this.userTokenService.Valid(this.permutationIds, this.productId);
+      return this.userTokenService.Valid(this.storeTypeIds, this.productId);
    }
 }
