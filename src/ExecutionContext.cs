@@ -18,8 +18,8 @@ internal class ExecutionContext : IExecutionInvoker
         this.executionServices = executionServices;
     }
 
-    object IExecutionInvoker.Invoke(IExecutionEngineParams engineParams, Guid methodId, bool option, Tuple<string, string, string> storeKey, string name, Assembly assembly, int value)
+    object IExecutionInvoker.Invoke(IExecutionEngineParams engineParams, Guid methodId, bool includeEmbeddedLicense, Tuple<string, string, string> productId, string assemblyId, Assembly assembly, int permutationRevision)
     {
-        return executionServices.ExecuteMethod(engineParams, methodId, option, storeKey, storeTypeIds, name, assembly, value);
+        return executionServices.ExecuteMethod(engineParams, methodId, includeEmbeddedLicense, productId, storeTypeIds, assemblyId, assembly, permutationRevision);
     }
 }

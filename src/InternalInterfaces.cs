@@ -58,9 +58,9 @@ internal interface IProductContextInternal : IDisposable
 internal interface IExecutionInvoker
     {
     /// <summary>
-    /// The method to run is identified by a Guid and a name within the given assembly.
+    /// The method to run is identified by a Guid within the given assembly, which assemblyId names.
     /// </summary>
-    object Invoke(IExecutionEngineParams engineParams, Guid methodId, bool flag, Tuple<string, string, string> target, string methodName, Assembly assembly, int index);
+    object Invoke(IExecutionEngineParams engineParams, Guid methodId, bool includeEmbeddedLicense, Tuple<string, string, string> productId, string assemblyId, Assembly assembly, int permutationRevision);
     }
 
 internal interface IAssemblyProvider
