@@ -4,92 +4,92 @@ using System.Globalization;
 using System.Text;
 
 /// <summary>
-/// Header record: five length-prefixed UTF-8 strings in the order title, version, checksum,
-/// enabled, priority.
+/// Header record: five length-prefixed UTF-8 strings in the order permutation id, product name,
+/// product version, include-embedded-license flag, permutation revision.
 /// </summary>
 internal sealed class AgentHeader
 {
-    private string title;
+    private string permutationId;
 
-    private string version;
+    private string productName;
 
-    private string checksum;
+    private string productVersion;
 
-    private bool isEnabled;
+    private bool includeEmbeddedLicense;
 
-    private int priority;
+    private int permutationRevision;
 
-    public AgentHeader(string title, string version, string checksum, bool isEnabled, int priority)
+    public AgentHeader(string permutationId, string productName, string productVersion, bool includeEmbeddedLicense, int permutationRevision)
     {
-        Title = title;
-        Version = version;
-        Checksum = checksum;
-        IsEnabled = isEnabled;
-        Priority = priority;
+        PermutationId = permutationId;
+        ProductName = productName;
+        ProductVersion = productVersion;
+        IncludeEmbeddedLicense = includeEmbeddedLicense;
+        PermutationRevision = permutationRevision;
     }
 
-    public string Title
+    public string PermutationId
     {
         get
         {
-            return title;
+            return permutationId;
         }
 
         set
         {
-            title = value;
+            permutationId = value;
         }
     }
 
-    public string Version
+    public string ProductName
     {
         get
         {
-            return version;
+            return productName;
         }
 
         set
         {
-            version = value;
+            productName = value;
         }
     }
 
-    public string Checksum
+    public string ProductVersion
     {
         get
         {
-            return checksum;
+            return productVersion;
         }
 
         set
         {
-            checksum = value;
+            productVersion = value;
         }
     }
 
-    public bool IsEnabled
+    public bool IncludeEmbeddedLicense
     {
         get
         {
-            return isEnabled;
+            return includeEmbeddedLicense;
         }
 
         set
         {
-            isEnabled = value;
+            includeEmbeddedLicense = value;
         }
     }
 
-    public int Priority
+    public int PermutationRevision
     {
         get
         {
-            return priority;
+            return permutationRevision;
         }
 
         set
         {
-            priority = value;
+            permutationRevision = value;
         }
     }
 
@@ -99,14 +99,14 @@ internal sealed class AgentHeader
     public static AgentHeader Parse(byte[] data)
     {
         int offset = 0;
-        string titleText = ReadString(data, ref offset);
-        string versionText = ReadString(data, ref offset);
-        string checksumText = ReadString(data, ref offset);
-        string enabledText = ReadString(data, ref offset);
-        string priorityText = ReadString(data, ref offset);
-        // Enabled must be "True" or "False"; priority takes plain digits only, no sign or
+        string permutationIdText = ReadString(data, ref offset);
+        string productNameText = ReadString(data, ref offset);
+        string productVersionText = ReadString(data, ref offset);
+        string includeEmbeddedLicenseText = ReadString(data, ref offset);
+        string permutationRevisionText = ReadString(data, ref offset);
+        // The flag must be "True" or "False"; the revision takes plain digits only, no sign or
         // whitespace, e.g. "12".
-        return new AgentHeader(titleText, versionText, checksumText, bool.Parse(enabledText), int.Parse(priorityText, NumberStyles.None, CultureInfo.InvariantCulture));
+        return new AgentHeader(permutationIdText, productNameText, productVersionText, bool.Parse(includeEmbeddedLicenseText), int.Parse(permutationRevisionText, NumberStyles.None, CultureInfo.InvariantCulture));
     }
 
     /// <summary>

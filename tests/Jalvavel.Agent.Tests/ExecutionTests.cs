@@ -91,11 +91,11 @@ namespace Jalvavel.Agent.Tests
         {
             AgentHeader header = AgentHeader.Parse(Header("stub", "Product", "1.0", "False", "12"));
 
-            Assert.Equal("stub", header.Title);
-            Assert.Equal("Product", header.Version);
-            Assert.Equal("1.0", header.Checksum);
-            Assert.False(header.IsEnabled);
-            Assert.Equal(12, header.Priority);
+            Assert.Equal("stub", header.PermutationId);
+            Assert.Equal("Product", header.ProductName);
+            Assert.Equal("1.0", header.ProductVersion);
+            Assert.False(header.IncludeEmbeddedLicense);
+            Assert.Equal(12, header.PermutationRevision);
             Assert.Throws<FormatException>(() => AgentHeader.Parse(Header("stub", "Product", "1.0", "True", "-1")));
         }
     }

@@ -33,30 +33,29 @@ namespace Norrovo.Engine.Execution.Internal
 		{
             // Headers are cached per assemblyId, so a header is loaded once and the same result is
             // reused for later calls.
-            AgentHeader packer = ObtainPackerCacheItem(assemblyId, protectedAssembly);
-            // The product context is chosen by the header title together with the protected
-            // assembly.
-            ProductContext appDomainInfo = (ProductContext)AgentContextsInternal.Instance.GetOrCreate(packer.Title, protectedAssembly);
-	        IExecutionInvoker executionEngine = appDomainInfo.Execution;
-            // The store key combines header version and checksum, so a changed header maps to a
-            // different store entry.
-            return executionEngine.Invoke(invocationParameters, methodId,
-                packer.IsEnabled,
-                appDomainInfo.BuildStoreKey(Tuple.Create(packer.Version, packer.Checksum)),
-                assemblyId, protectedAssembly, packer.Priority);
+            AgentHeader header = GetCachedHeader(assemblyId, protectedAssembly);
+            // The product context is chosen by the header's permutation id together with the
+            // protected assembly.
+            ProductContext productContext = (ProductContext)AgentContextsInternal.Instance.GetOrCreate(header.PermutationId, protectedAssembly);
+            // The store key combines the header's product name and version, so a changed header
+            // maps to a different store entry.
+            return productContext.Execution.Invoke(invocationParameters, methodId,
+                header.IncludeEmbeddedLicense,
+                productContext.BuildStoreKey(Tuple.Create(header.ProductName, header.ProductVersion)),
+                assemblyId, protectedAssembly, header.PermutationRevision);
 		}
 
-        private static AgentHeader ObtainPackerCacheItem(string assemblyId, Assembly protectedAssembly)
+        private static AgentHeader GetCachedHeader(string assemblyId, Assembly protectedAssembly)
         {
             // GetOrAdd may run the loader more than once under contention, but only one result is
             // kept for each id.
-            return s_cachedPackerLicenseInfos.GetOrAdd(assemblyId, id => ProtectedHeaderLoader.LoadHeader(id, protectedAssembly));
+            return s_cachedHeaders.GetOrAdd(assemblyId, id => ProtectedHeaderLoader.LoadHeader(id, protectedAssembly));
         }
 
         /// <summary>
         /// Concurrency level 1 and initial capacity 5 size the cache for few protected assemblies.
         /// </summary>
-        static readonly ConcurrentDictionary<string, AgentHeader> s_cachedPackerLicenseInfos = new ConcurrentDictionary<string, AgentHeader>(1, 5);   
+        static readonly ConcurrentDictionary<string, AgentHeader> s_cachedHeaders = new ConcurrentDictionary<string, AgentHeader>(1, 5);   
     }
 
     /// <summary>
