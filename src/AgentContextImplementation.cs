@@ -64,7 +64,7 @@ internal sealed class AgentContextImplementation : IAgentContext, IHideObjectMem
                     () => coreServices.Value.GetLicenseQueries(productDetails),
                     () => coreServices.Value.GetStores(productDetails),
                     () => coreServices.Value.GetUserTokenStore(productDetails),
-                    () => coreServices.Value.GetLicenseContext(productDetails),
+                    () => coreServices.Value.GetUserTokenQueries(productDetails),
                     serviceResolverFactory
                 ),
             () => coreServices.Value.GetAnchors(),

@@ -42,7 +42,7 @@ internal interface IProductContextInternal : IDisposable
 
     IStoreLicenses GetStores(Tuple<string, string> productId);
 
-    UserTokenQuery GetLicenseContext(Tuple<string, string> productId);
+    UserTokenQuery GetUserTokenQueries(Tuple<string, string> productId);
 
     IStoreUserTokens GetUserTokenStore(Tuple<string, string> productId);
 

@@ -42,7 +42,7 @@ internal class ProductContext : IProductContextInternal, IDisposable, IExtension
         // anchoring are cached through Lazy.
         storeLicenses = productKey => CreateStoreLicenses(productKey, configuration);
         storeUserTokens = productKey => CreateStoreUserTokens(productKey, configuration);
-        userTokenQueries = productKey => CreateUserTokenService(productKey, configuration);
+        userTokenQueries = productKey => CreateUserTokenQuery(productKey, configuration);
         execution = new Lazy<IExecutionInvoker>(() => CreateExecution(configuration));
         licenseQueries = productKey => CreateLicensing(productKey, configuration);
         activateLicenses = productKey => CreateActivateLicenses(productKey, configuration);
@@ -99,7 +99,7 @@ internal class ProductContext : IProductContextInternal, IDisposable, IExtension
         return new StoreFacade(configuration.StoreTypeIds, serviceLocator.ResolveService<ICoreStorageServices>(), BuildStoreKey(productKey));
     }
 
-    private UserTokenQuery CreateUserTokenService(Tuple<string, string> productKey, IConfigurationData configuration)
+    private UserTokenQuery CreateUserTokenQuery(Tuple<string, string> productKey, IConfigurationData configuration)
     {
         return new UserTokenQuery(configuration.StoreTypeIds, serviceLocator.ResolveService<ICoreUserTokenService>(), BuildStoreKey(productKey));
     }
@@ -172,7 +172,7 @@ internal class ProductContext : IProductContextInternal, IDisposable, IExtension
         return storeUserTokens(productKey);
     }
 
-    UserTokenQuery IProductContextInternal.GetLicenseContext(Tuple<string, string> productKey)
+    UserTokenQuery IProductContextInternal.GetUserTokenQueries(Tuple<string, string> productKey)
     {
         return userTokenQueries(productKey);
     }
