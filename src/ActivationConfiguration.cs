@@ -15,9 +15,9 @@ static class ActivationConfiguration
     /// The caller's delegate drives the chain. Its returned completed-phase object is discarded;
     /// only the parameters written to the store along the way have any effect.
     /// </summary>
-    public static void ConfigureActivation(ConfigurationFactory.ConfigurationStore pc, Func<Jalvavel.Agent.Configuration.Product.Activation.IProductActivationCommenceConfigurationPhase, Jalvavel.Agent.Configuration.Product.Activation.IProductActivationCompletedConfigurationPhase> pc_)
+    public static void ConfigureActivation(ConfigurationFactory.ConfigurationStore store, Func<Jalvavel.Agent.Configuration.Product.Activation.IProductActivationCommenceConfigurationPhase, Jalvavel.Agent.Configuration.Product.Activation.IProductActivationCompletedConfigurationPhase> configure)
     {
-        pc_(new ActivationCommencePhase(pc));
+        configure(new ActivationCommencePhase(store));
     }
 
     /// <summary>
@@ -26,17 +26,17 @@ static class ActivationConfiguration
     /// </summary>
     internal class ActivationCommencePhase : IProductActivationCommenceConfigurationPhase, IHideObjectMembers
     {
-        private readonly ConfigurationFactory.ConfigurationStore _pc;
-        public ActivationCommencePhase(ConfigurationFactory.ConfigurationStore pc)
+        private readonly ConfigurationFactory.ConfigurationStore _store;
+        public ActivationCommencePhase(ConfigurationFactory.ConfigurationStore store)
         {
-            _pc = pc;
+            _store = store;
         }
         IProductActivationTransmissionConfigurationPhase IProductActivationCommenceConfigurationPhase.WithTagging(Action<IActivationTaggingContext> generate)
         {
             // Stored under "at" with no null check, unlike the transmission hooks. A null action
             // is therefore recorded as given.
-            _pc.AddCoreParameter("at", generate);
-            return new ActivationTransmissionPhase(_pc);
+            _store.AddCoreParameter("at", generate);
+            return new ActivationTransmissionPhase(_store);
         }
         /// <summary>
         /// Explicit IHideObjectMembers implementation. It returns the runtime type as
@@ -49,18 +49,18 @@ static class ActivationConfiguration
 
         internal class ActivationTransmissionPhase : IProductActivationTransmissionConfigurationPhase, IHideObjectMembers
         {
-            private readonly ConfigurationFactory.ConfigurationStore _pc;
-            public ActivationTransmissionPhase(ConfigurationFactory.ConfigurationStore pc)
+            private readonly ConfigurationFactory.ConfigurationStore _store;
+            public ActivationTransmissionPhase(ConfigurationFactory.ConfigurationStore store)
             {
-                _pc = pc;
+                _store = store;
             }
-            IProductActivationDeviceLabelConfigurationPhase IProductActivationTransmissionConfigurationPhase.WithTransmission(Func<IProductActivationTransmissionCommenceConfigurationPhase, IProductActivationTransmissionCompletedConfigurationPhase> configureActivationTranmission)
+            IProductActivationDeviceLabelConfigurationPhase IProductActivationTransmissionConfigurationPhase.WithTransmission(Func<IProductActivationTransmissionCommenceConfigurationPhase, IProductActivationTransmissionCompletedConfigurationPhase> configureActivationTransmission)
             {
                 // The nested transmission chain runs to completion inside this call before the
                 // device label phase is returned. All transmission parameters are therefore in the
                 // store before "ad" can be added.
-                TransmissionCommenceHelper.ConfigureTransmission(_pc, configureActivationTranmission);
-                return new DeviceLabelPhase(_pc);
+                TransmissionCommenceHelper.ConfigureTransmission(_store, configureActivationTransmission);
+                return new DeviceLabelPhase(_store);
             }
             Type IHideObjectMembers.GetType()
             {
@@ -73,25 +73,25 @@ static class ActivationConfiguration
             /// </summary>
             internal static class TransmissionCommenceHelper
             {
-                public static void ConfigureTransmission(ConfigurationFactory.ConfigurationStore pc, Func<IProductActivationTransmissionCommenceConfigurationPhase, IProductActivationTransmissionCompletedConfigurationPhase> pc_)
+                public static void ConfigureTransmission(ConfigurationFactory.ConfigurationStore store, Func<IProductActivationTransmissionCommenceConfigurationPhase, IProductActivationTransmissionCompletedConfigurationPhase> configure)
                 {
-                    pc_(new TransmissionCommencePhase(pc));
+                    configure(new TransmissionCommencePhase(store));
                 }
 
                 private class TransmissionCommencePhase : IProductActivationTransmissionCommenceConfigurationPhase, IHideObjectMembers
                 {
-                    private readonly ConfigurationFactory.ConfigurationStore _pc;
-                    public TransmissionCommencePhase(ConfigurationFactory.ConfigurationStore pc)
+                    private readonly ConfigurationFactory.ConfigurationStore _store;
+                    public TransmissionCommencePhase(ConfigurationFactory.ConfigurationStore store)
                     {
-                        _pc = pc;
+                        _store = store;
                     }
                     IProductActivationTransmissionEndpointConfigurationPhase IProductActivationTransmissionCommenceConfigurationPhase.WithRetryPolicy(Func<Exception, int, bool> shouldRetry)
                     {
                         // The check runs before storing, so a rejected call leaves "rp" unset and
                         // yields no next phase.
                         if (shouldRetry == null) throw new ArgumentNullException("shouldRetry");
-                        _pc.AddCoreParameter("rp", shouldRetry);
-                        return new TransmissionEndpointPhase(_pc);
+                        _store.AddCoreParameter("rp", shouldRetry);
+                        return new TransmissionEndpointPhase(_store);
                     }
                     Type IHideObjectMembers.GetType()
                     {
@@ -105,10 +105,10 @@ static class ActivationConfiguration
                 /// </summary>
                 internal class TransmissionEndpointPhase : IProductActivationTransmissionEndpointConfigurationPhase, IHideObjectMembers
                 {
-                    private readonly ConfigurationFactory.ConfigurationStore _pc;
-                    public TransmissionEndpointPhase(ConfigurationFactory.ConfigurationStore pc)
+                    private readonly ConfigurationFactory.ConfigurationStore _store;
+                    public TransmissionEndpointPhase(ConfigurationFactory.ConfigurationStore store)
                     {
-                        _pc = pc;
+                        _store = store;
                     }
                     /// <summary>
                     /// Exactly one of the two endpoint methods runs per chain, since both return
@@ -117,14 +117,14 @@ static class ActivationConfiguration
                     internal IProductActivationTransmissionHooksConfigurationPhase ApplyUriPolicy(Func<int, Uri> uriPolicy)
                     {
                         if (uriPolicy == null) throw new ArgumentNullException("uriPolicy");
-                        _pc.AddCoreParameter("up", uriPolicy);
-                        return new TransmissionHooksPhase(_pc);
+                        _store.AddCoreParameter("up", uriPolicy);
+                        return new TransmissionHooksPhase(_store);
                     }
                     internal IProductActivationTransmissionHooksConfigurationPhase ApplySchemePolicy(Func<int, string> schemePolicy)
                     {
                         if (schemePolicy == null) throw new ArgumentNullException("schemePolicy");
-                        _pc.AddCoreParameter("sp", schemePolicy);
-                        return new TransmissionHooksPhase(_pc);
+                        _store.AddCoreParameter("sp", schemePolicy);
+                        return new TransmissionHooksPhase(_store);
                     }
                     Type IHideObjectMembers.GetType()
                     {
@@ -133,16 +133,16 @@ static class ActivationConfiguration
 
                     private class TransmissionHooksPhase : IProductActivationTransmissionHooksConfigurationPhase, IHideObjectMembers
                     {
-                        private readonly ConfigurationFactory.ConfigurationStore _pc;
-                        public TransmissionHooksPhase(ConfigurationFactory.ConfigurationStore pc)
+                        private readonly ConfigurationFactory.ConfigurationStore _store;
+                        public TransmissionHooksPhase(ConfigurationFactory.ConfigurationStore store)
                         {
-                            _pc = pc;
+                            _store = store;
                         }
                         IProductActivationTransmissionProxyConfigurationPhase IProductActivationTransmissionHooksConfigurationPhase.BeforeEachAttempt(Action<IActivationAttemptContext> beforeEachAttemptAction)
                         {
                             if (beforeEachAttemptAction == null) throw new ArgumentNullException("beforeEachAttemptAction");
-                            _pc.AddCoreParameter("be", beforeEachAttemptAction);
-                            return new TransmissionProxyPhase(_pc);
+                            _store.AddCoreParameter("be", beforeEachAttemptAction);
+                            return new TransmissionProxyPhase(_store);
                         }
                         Type IHideObjectMembers.GetType()
                         {
@@ -160,15 +160,15 @@ static class ActivationConfiguration
         /// </summary>
         internal class TransmissionProxyPhase : IProductActivationTransmissionProxyConfigurationPhase, IHideObjectMembers
         {
-            private readonly ConfigurationFactory.ConfigurationStore _pc;
-            public TransmissionProxyPhase(ConfigurationFactory.ConfigurationStore pc)
+            private readonly ConfigurationFactory.ConfigurationStore _store;
+            public TransmissionProxyPhase(ConfigurationFactory.ConfigurationStore store)
             {
-                _pc = pc;
+                _store = store;
             }
             IProductActivationTransmissionConfigurationPhaseTail IProductActivationTransmissionProxyConfigurationPhase.WithProxyConfigurationPolicy(Func<Uri, IWebProxy> applyProxyConfigurationPolicy)
             {
                 if (applyProxyConfigurationPolicy == null) throw new ArgumentNullException("applyProxyConfigurationPolicy");
-                _pc.AddCoreParameter("pp", applyProxyConfigurationPolicy);
+                _store.AddCoreParameter("pp", applyProxyConfigurationPolicy);
                 // The tail and completed phases take no store. Completing with defaults adds
                 // nothing, and any transmission parameter never set stays at its default in
                 // CoreParameters.
@@ -202,15 +202,15 @@ static class ActivationConfiguration
 
         internal class DeviceLabelPhase : IProductActivationDeviceLabelConfigurationPhase, IHideObjectMembers
         {
-            private readonly ConfigurationFactory.ConfigurationStore _pc;
-            public DeviceLabelPhase(ConfigurationFactory.ConfigurationStore pc)
+            private readonly ConfigurationFactory.ConfigurationStore _store;
+            public DeviceLabelPhase(ConfigurationFactory.ConfigurationStore store)
             {
-                _pc = pc;
+                _store = store;
             }
             IProductActivationDeviceLabelTailConfigurationPhase IProductActivationDeviceLabelConfigurationPhase.WithDeviceLabelPolicy(Action<IActivationDeviceLabelContext> applyDeviceLabelCustomization)
             {
                 // Stored under "ad" without a null check, like the tagging action.
-                _pc.AddCoreParameter("ad", applyDeviceLabelCustomization);
+                _store.AddCoreParameter("ad", applyDeviceLabelCustomization);
                 // The rest of the chain writes nothing more, so this is the last parameter this
                 // configuration contributes.
                 return new DeviceLabelTailPhase();

@@ -231,9 +231,9 @@ static class ConfigurationBuilder
             return this;
             }
 
-        IInternalCloudStorageConfigurationPhase IInternalCloudStorageConfigurationPhase.WithCustomId(Func<string> gsi)
+        IInternalCloudStorageConfigurationPhase IInternalCloudStorageConfigurationPhase.WithCustomId(Func<string> generateStoreId)
             {
-            store.AddCoreParameter("gsi", gsi);
+            store.AddCoreParameter("gsi", generateStoreId);
 
             return this;
             }

@@ -48,7 +48,7 @@ internal class DirectoryAssemblySource : IAssemblyProvider
     {
         var pattern = ProductAssemblies.GetAssemblyFileMask(id);
 
-        Func<string, Tuple<string, string>> caller = path =>
+        Func<string, Tuple<string, string>> searchEntry = path =>
             Tuple.Create(
                 path.TrimEnd(Path.DirectorySeparatorChar)
                 , pattern);
@@ -67,12 +67,12 @@ internal class DirectoryAssemblySource : IAssemblyProvider
         }
 
         // The base directory is always searched first.
-        yield return caller(baseDir);
+        yield return searchEntry(baseDir);
 
         var relativePath = domain.RelativeSearchPath;
         if (relativePath != null)
         {
-            yield return caller(relativePath);
+            yield return searchEntry(relativePath);
         }
 
         // Files located with the Agent dll.
@@ -80,7 +80,7 @@ internal class DirectoryAssemblySource : IAssemblyProvider
         var agentDllPath = agentCodeBaseUri.LocalPath;
         var agentDir = Path.GetDirectoryName(agentDllPath);
 
-        yield return caller(agentDir);
+        yield return searchEntry(agentDir);
 
         // Files located with the protected assembly, when one is given.
         if (assembly != null)
@@ -89,7 +89,7 @@ internal class DirectoryAssemblySource : IAssemblyProvider
             var dllPathToCheck = codeBaseURIToCheck.LocalPath;
             var dirBaseOfPathToCheck = Path.GetDirectoryName(dllPathToCheck);
 
-            yield return caller(dirBaseOfPathToCheck);
+            yield return searchEntry(dirBaseOfPathToCheck);
         }
     }
 }

@@ -13,19 +13,19 @@ internal static class ProductConfigurator
     {
         // The product pipeline writes into the configuration store passed in; the completed phase
         // returned by configure is discarded.
-        return ConfigurationFactory.CreateConfiguration(that =>
+        return ConfigurationFactory.CreateConfiguration(store =>
         {
-            configure(new ProductCommencePhase(that));
+            configure(new ProductCommencePhase(store));
         });
     }
 
     private class ProductCommencePhase : Product.IProductCommenceConfigurationPhase, IHideObjectMembers
     {
-        private readonly ConfigurationFactory.ConfigurationStore productConfigurationPhaseBuilder;
+        private readonly ConfigurationFactory.ConfigurationStore store;
 
-        public ProductCommencePhase(ConfigurationFactory.ConfigurationStore that)
+        public ProductCommencePhase(ConfigurationFactory.ConfigurationStore configurationStore)
         {
-            productConfigurationPhaseBuilder = that;
+            store = configurationStore;
         }
 
         Product.Activation.IProductActivationConfigurationPhase Product.IProductCommenceConfigurationPhase.Activation
@@ -34,7 +34,7 @@ internal static class ProductConfigurator
             {
                 // A new phase object per access, all writing to the same store, so reading
                 // Activation twice is harmless.
-                return new ProductActivationPhase( productConfigurationPhaseBuilder);
+                return new ProductActivationPhase( store);
             }
         }
 
@@ -45,11 +45,11 @@ internal static class ProductConfigurator
 
         private class ProductActivationPhase : Product.Activation.IProductActivationConfigurationPhase, IHideObjectMembers
         {
-            private readonly ConfigurationFactory.ConfigurationStore productConfigurationPhaseBuilder;
+            private readonly ConfigurationFactory.ConfigurationStore store;
 
-            public ProductActivationPhase(ConfigurationFactory.ConfigurationStore that)
+            public ProductActivationPhase(ConfigurationFactory.ConfigurationStore configurationStore)
             {
-                productConfigurationPhaseBuilder = that;
+                store = configurationStore;
             }
 
             Product.IProductConfigurationPhaseTail Product.Activation.IProductActivationConfigurationPhase.Customize(
@@ -57,7 +57,7 @@ internal static class ProductConfigurator
             {
                 // Activation settings are recorded in the shared store; the tail returned carries
                 // no state of its own.
-                ActivationConfiguration.ConfigureActivation(productConfigurationPhaseBuilder, configureActivation);
+                ActivationConfiguration.ConfigureActivation(store, configureActivation);
                 return new ProductConfigurationTail();
             }
 

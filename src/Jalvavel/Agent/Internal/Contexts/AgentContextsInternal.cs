@@ -45,7 +45,7 @@ namespace Jalvavel.Agent.Internal.Contexts
         private static IProductContextInternal CreateDefaultContext(string id, Assembly assembly)
         {
             // default to Agent-internal customize approach.
-            return CreateContext(id, agp => agp.InternalCompleteWithDefaults(), assembly);
+            return CreateContext(id, phase => phase.InternalCompleteWithDefaults(), assembly);
         }
 
         /// <summary>
@@ -85,9 +85,9 @@ namespace Jalvavel.Agent.Internal.Contexts
 
             contexts.Clear();
 
-            foreach (var kv in all)
+            foreach (var context in all)
             {
-                kv.Dispose();
+                context.Dispose();
             }
         }
 
