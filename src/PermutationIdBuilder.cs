@@ -3,6 +3,6 @@ internal static class PermutationIdBuilder
     public static string ToPermutationId(string permutationId)
     {
         // Appends a fixed suffix so exports match only this agent build.
-        return permutationId + "-4.1.2080.28";
+        return permutationId + "-" + VersionInfo.Version;
     }
 }
