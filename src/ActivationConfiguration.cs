@@ -15,7 +15,7 @@ static class ActivationConfiguration
     /// The caller's delegate drives the chain. Its returned completed-phase object is discarded;
     /// only the parameters written to the store along the way have any effect.
     /// </summary>
-    public static void ConfigureActivation(ConfigurationFactory.ConfigurationStore store, Func<Jalvavel.Agent.Configuration.Product.Activation.IProductActivationCommenceConfigurationPhase, Jalvavel.Agent.Configuration.Product.Activation.IProductActivationCompletedConfigurationPhase> configure)
+    public static void ConfigureActivation(ConfigurationFactory.ConfigurationStore store, Func<IProductActivationCommenceConfigurationPhase, IProductActivationCompletedConfigurationPhase> configure)
     {
         configure(new ActivationCommencePhase(store));
     }

@@ -114,8 +114,7 @@ internal sealed class AgentHeader
     /// </summary>
     private static string ReadString(byte[] data, ref int offset)
     {
-        byte lengthByte = data[offset];
-        int length = Convert.ToInt32(lengthByte);
+        int length = data[offset];
         string value = Encoding.UTF8.GetString(data, offset + 1, length);
         // Moves past the prefix and body; e.g. length 3 at offset 0 leaves offset at 4.
         offset = offset + (length + 1);

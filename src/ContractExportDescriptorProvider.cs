@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Composition.Hosting.Core;
 using System.Linq;
 
-abstract class ContractExportDescriptorProvider : System.Composition.Hosting.Core.ExportDescriptorProvider
+abstract class ContractExportDescriptorProvider : ExportDescriptorProvider
 {
 	readonly Type _contractType;
 	readonly string _contractName;

@@ -27,8 +27,7 @@ internal class DirectoryAssemblySource : IAssemblyProvider
             .SelectMany(_ => Directory.GetFiles(_.Item1, _.Item2))
             .Distinct();
 
-        var count = files.Count();
-        if (count == 0)
+        if (files.Count() == 0)
         {
             return new Assembly[] { };
         }
