@@ -1,10 +1,6 @@
 using System;
 using System.Reflection;
 using System.Diagnostics.CodeAnalysis;
-using System.Collections.Concurrent;
-using System.Security.Cryptography;
-using System.Runtime;
-using System.Numerics;
 using Jalvavel.Agent;
 using Jalvavel.Agent.Configuration;
 using Jalvavel.Agent.Storage;

@@ -1,9 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using System.Collections.Concurrent;
-using System.Security.Cryptography;
-using System.Runtime;
-using System.Numerics;
 using Jalvavel.Agent.Internal;
 using Product = Jalvavel.Agent.Configuration.Product;
 

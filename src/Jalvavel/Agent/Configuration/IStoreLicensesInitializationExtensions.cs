@@ -1,9 +1,5 @@
 using System.Reflection;
 using System.Diagnostics.CodeAnalysis;
-using System.Collections.Concurrent;
-using System.Security.Cryptography;
-using System.Runtime;
-using System.Numerics;
 using Jalvavel.Agent.Storage;
 using Jalvavel.Agent.Internal;
 using Jalvavel.Agent.Configuration.Internal;
