@@ -2,7 +2,6 @@ namespace Jalvavel.Agent.Activation
 {
 	using System;
 	using System.Runtime.Serialization;
-	using System.Xml.Schema;
 
 	using Internal;
 

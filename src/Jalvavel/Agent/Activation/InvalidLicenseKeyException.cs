@@ -1,7 +1,6 @@
 namespace Jalvavel.Agent.Activation
 {
 	using System;
-	using System.Xml.Schema;
 
 	using Jalvavel.Agent;
 

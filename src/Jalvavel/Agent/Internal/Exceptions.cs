@@ -10,8 +10,6 @@ namespace Jalvavel.Agent.Internal
 	using global::System.Globalization;
 	using global::System.Linq;
 	using global::System.Runtime.Serialization;
-	using global::System.Security.Cryptography;
-	using global::System.Security.Principal;
 	using global::System.Text;
 
 	/// <summary>
